@@ -118,17 +118,17 @@ namespace DG.Tweening
 		{
 			var points = new List<Vector3> { target.position };
 			points.AddRange(path);
-			return new Tweener(duration, t => target.position = Along(points, t));
+			float total = 0;
+			for (int i = 1; i < points.Count; i++)
+			{
+				total += Vector3.Distance(points[i - 1], points[i]);
+			}
+			return new Tweener(duration, t => target.position = Along(points, t * total));
 		}
 
-		static Vector3 Along(List<Vector3> p, float t)
+		// The point at distance d along the chords.
+		static Vector3 Along(List<Vector3> p, float d)
 		{
-			float total = 0;
-			for (int i = 1; i < p.Count; i++)
-			{
-				total += Vector3.Distance(p[i - 1], p[i]);
-			}
-			float d = t * total;
 			for (int i = 0; ; i++)
 			{
 				float l = Vector3.Distance(p[i], p[i + 1]);

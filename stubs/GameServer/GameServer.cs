@@ -36,8 +36,9 @@ public static class GameServer
 		else
 		{
 			string file = Path.Combine(folder, Path.GetFileName(context.Request.Url.AbsolutePath));
-			body = File.Exists(file) ? File.ReadAllBytes(file) : Array.Empty<byte>();
-			context.Response.StatusCode = File.Exists(file) ? 200 : 404;
+			bool found = File.Exists(file);
+			body = found ? File.ReadAllBytes(file) : Array.Empty<byte>();
+			context.Response.StatusCode = found ? 200 : 404;
 		}
 		context.Response.OutputStream.Write(body);
 		context.Response.Close();

@@ -294,11 +294,8 @@ namespace UnityEngine
 			}
 			foreach (var c in routines.ToList())
 			{
-				if (!c.owner.gameObject.activeInHierarchy)
-				{
-					routines.Remove(c);
-				}
-				else if (!(c.routine.Current is WaitUntil wait && !wait.predicate()) && !c.routine.MoveNext())
+				bool waiting = c.routine.Current is WaitUntil wait && !wait.predicate();
+				if (!c.owner.gameObject.activeInHierarchy || (!waiting && !c.routine.MoveNext()))
 				{
 					routines.Remove(c);
 				}
