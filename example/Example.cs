@@ -60,7 +60,10 @@ public static class Example
 		GameUISharePopUp share = canvas.Find("Share").GetComponent<GameUISharePopUp>();
 		share.Shareaction += path => Console.WriteLine("分享图片: " + path);
 		share.ScreenShot();
-		Steps(3);
+		while (canvas.gameObject.GetComponentInChildren<GUISharePic>() == null)
+		{
+			Steps(1);
+		}
 		Print("分享界面");
 		Steps(2);
 

@@ -139,9 +139,8 @@ public class CompetitionSubScheduleItem : MonoBehaviour {
 		}
 		else
 		{
-			// An unfinished group reads teams[0] and teams[1] directly, so it assumes two teams
-			// are present; a 0:0 score shows the "not played" label instead.
-			if(groupInfo.teams[0].winCount > 0 || groupInfo.teams[1].winCount > 0)
+			// A 0:0 score, or fewer than two teams, shows the "not played" label instead.
+			if(groupInfo.teams.Count > 1 && (groupInfo.teams[0].winCount > 0 || groupInfo.teams[1].winCount > 0))
 				score.text = string.Format("{0}:{1}",groupInfo.teams[0].winCount,groupInfo.teams[1].winCount);
 			else
 				score.text = "未比赛";

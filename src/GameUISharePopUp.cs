@@ -51,7 +51,7 @@ public class GameUISharePopUp : MonoBehaviour {
 			fileExist = System.IO.File.Exists(fileName);
 			return fileExist;
 		});
-		yield return 1.0f;
+		yield return new WaitForSeconds(1.0f);
 
 		if (callback != null) {
 			callback(fileName);
@@ -62,8 +62,7 @@ public class GameUISharePopUp : MonoBehaviour {
 	{
 		// The size is a placeholder; LoadImage resizes the texture to the PNG's dimensions.
 		Texture2D texture = new Texture2D (Screen.width, Screen.height, TextureFormat.ARGB32, false);
-		texture.LoadImage (bytes);
-		return texture;
+		return texture.LoadImage (bytes) ? texture : null;
 	}
 
 	public IEnumerator GenerateShareImage(string typeName,string saveName,Texture2D shareBgImg = null)

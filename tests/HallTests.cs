@@ -139,7 +139,9 @@ public class HallTests
 		}
 		Assert.All(new[] { "icon1", "icon2" }, f => Assert.Equal(32, first.Find(f).GetComponent<Image>().sprite.texture.width));
 
+		NetManager.Instance().userData.competitionGroupInfoList[1].teams.RemoveAt(1);
 		first.gameObject.SendMessage("ScrollCellIndex", 1);
+		Assert.Equal("第2组 大伟 ? 未比赛 - -", Row(first));
 		Assert.Equal(origin, first.Find("name1").GetComponent<Text>().color);
 	}
 
@@ -185,7 +187,7 @@ public class HallTests
 		var second = new List<string>();
 		share.Shareaction += first.Add;
 		share.ScreenShot();
-		Example.Steps(5);
+		Example.Steps(40);
 		Assert.Equal(new[] { dir + "/Share/1.jpg" }, first);
 		Assert.Equal(Screen.width, SKBitmap.Decode(dir + "/screenshot.png").Width);
 		Assert.Equal(SKEncodedImageFormat.Jpeg, SKCodec.Create(dir + "/Share/1.jpg").EncodedFormat);
@@ -194,7 +196,7 @@ public class HallTests
 		File.WriteAllText(dir + "/Share/old.txt", "");
 		share.Shareaction += second.Add;
 		share.ScreenShot();
-		Example.Steps(5);
+		Example.Steps(40);
 		Assert.Equal(first, second);
 		Assert.Equal(new[] { "1.jpg" }, Directory.GetFiles(dir + "/Share").Select(Path.GetFileName));
 	}

@@ -77,6 +77,13 @@ namespace UnityEngine
 	{
 	}
 
+	public class WaitForSeconds
+	{
+		internal readonly float until;
+
+		public WaitForSeconds(float seconds) => until = Time.time + seconds;
+	}
+
 	public class WaitUntil
 	{
 		internal readonly Func<bool> predicate;

@@ -294,7 +294,7 @@ namespace UnityEngine
 			}
 			foreach (var c in routines.ToList())
 			{
-				bool waiting = c.routine.Current is WaitUntil wait && !wait.predicate();
+				bool waiting = (c.routine.Current is WaitUntil wait && !wait.predicate()) || (c.routine.Current is WaitForSeconds seconds && Time.time < seconds.until);
 				if (!c.owner.gameObject.activeInHierarchy || (!waiting && !c.routine.MoveNext()))
 				{
 					routines.Remove(c);
