@@ -30,17 +30,16 @@ public class GiftAnimUtil {
 		if (giftid < 1 || giftid > gift_maxnum) {
 			return;
 		}
-		GameObject imagegift = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Gift/ImageGift" + giftid));
+		GameObject imagegift = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Gift/ImageGift" + giftid));
 		Image image = imagegift.GetComponent<Image>();
 		image.sprite = imagegift.GetComponent<AnimGiftEffect>().startIcon;
 		imagegift.transform.SetParent(GameObject.Find("Canvas").transform);
-		Transform changMax = GameObject.Find("Canvas").transform; 
+		Transform canvas = GameObject.Find("Canvas").transform; 
 		// Multiplies by the canvas scale so the icon keeps the same on-screen size on any
 		// resolution.
-		imagegift.transform.localScale = new Vector3(imagegift.transform.localScale.x * changMax.localScale.x,imagegift.transform.localScale.y * changMax.localScale.y,imagegift.transform.localScale.z * changMax.localScale.z);
+		imagegift.transform.localScale = new Vector3(imagegift.transform.localScale.x * canvas.localScale.x,imagegift.transform.localScale.y * canvas.localScale.y,imagegift.transform.localScale.z * canvas.localScale.z);
 		imagegift.transform.position = startPosition;
-		Tweener tweener = null;
-		tweener = imagegift.transform.DOMove (endposition, 2).OnComplete(()=> {
+		Tweener tweener = imagegift.transform.DOMove (endposition, 2).OnComplete(()=> {
 			Image img = imagegift.GetComponent<Image>();
 			img.sprite = imagegift.GetComponent<AnimGiftEffect>().endIcon;
 			img.transform.DOScale (new Vector3(1.5f,1.5f,1.5f), 1).OnComplete(() => {
@@ -58,12 +57,12 @@ public class GiftAnimUtil {
 			return;
 		}
 		Tweener tweener = null;
-		GameObject imagegift = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Gift/ImageGift" + giftid));
+		GameObject imagegift = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Gift/ImageGift" + giftid));
 		Image image = imagegift.GetComponent<Image>();
 		image.sprite = imagegift.GetComponent<AnimGiftEffect>().startIcon;
 		imagegift.transform.SetParent(GameObject.Find("Canvas").transform);
-		Transform changMax = GameObject.Find("Canvas").transform; 
-		imagegift.transform.localScale = new Vector3(imagegift.transform.localScale.x * changMax.localScale.x,imagegift.transform.localScale.y * changMax.localScale.y,imagegift.transform.localScale.z * changMax.localScale.z);
+		Transform canvas = GameObject.Find("Canvas").transform; 
+		imagegift.transform.localScale = new Vector3(imagegift.transform.localScale.x * canvas.localScale.x,imagegift.transform.localScale.y * canvas.localScale.y,imagegift.transform.localScale.z * canvas.localScale.z);
 		imagegift.transform.position = startPosition;
 		Vector3[] path = new Vector3[3];
 		path[0] = startPosition;
