@@ -228,16 +228,16 @@ public class CreateRoomDlg : MonoBehaviour
 	public void OnClick_ToggleTeamMode(int n)
 	{
 		if (IsOpen2V2 ()) {
-			btnRoomModeNormal.interactable = n == 0 ? false : true;
-			btnRoomMode2V2.interactable = n == 1 ? false : true;
+			btnRoomModeNormal.interactable = n != 0;
+			btnRoomMode2V2.interactable = n != 1;
 
 			teamMode = n;
 			if (n == 0) {
 				maxMemberCount = 2;
-				textNum.text = string.Format ("2人");
+				textNum.text = "2人";
 			} else {
 				maxMemberCount = 4;
-				textNum.text = string.Format ("4人");
+				textNum.text = "4人";
 			}
 		}
 	}
