@@ -33,7 +33,7 @@ public class CompetitionSubScheduleItem : MonoBehaviour {
 	/// Default name colour, RGB 0x38,0x3f,0x5f; a row showing the local player turns red, so every
 	/// refresh must reset it for recycled rows.
 	/// </summary>
-	private Color originColor = new Color(0x38/(float)255,0x3f/(float)255,0x5f/(float)255,1);
+	private Color originColor = new Color(0x38/255f,0x3f/255f,0x5f/255f,1);
 	/// <summary>
 	/// Called with the row index by the scroll view; indexes past the list end leave the row
 	/// untouched.
