@@ -44,13 +44,8 @@ public class GameUISharePopUp : MonoBehaviour {
 		yield return new WaitForEndOfFrame();
 		//开始截图
 		ScreenCapture.CaptureScreenshot("screenshot.png");
-		var time = Time.time;
-		bool fileExist = false;
 		// The capture is written asynchronously, so the file is polled each frame until it exists.
-		yield return new WaitUntil(() => {
-			fileExist = System.IO.File.Exists(fileName);
-			return fileExist;
-		});
+		yield return new WaitUntil(() => System.IO.File.Exists(fileName));
 		yield return new WaitForSeconds(1.0f);
 
 		if (callback != null) {
