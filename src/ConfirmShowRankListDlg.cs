@@ -10,12 +10,12 @@ public class ConfirmShowRankListDlg : MonoBehaviour {
 		AudioManager.Instance().PlayBtnClick();
 		// Remembered in PlayerPrefs so the leaderboard counts as already shown.
 		PlayerPrefs.SetInt("isShowRankList", 1);
-		var obj = GameObject.Find("Canvas");
-		var bottom = obj.transform.Find("HallBottom").gameObject;
+		var canvas = GameObject.Find("Canvas");
+		var bottom = canvas.transform.Find("HallBottom").gameObject;
 		if (bottom != null) {
 			// The bottom bar is switched to the rank page before the power ranking is requested.
 			bottom.GetComponent<HallBottomDlg> ().ShowingPage = HallPageEnum.rank;
-			var rank = obj.transform.Find("Rank").gameObject;
+			var rank = canvas.transform.Find("Rank").gameObject;
 			if (rank != null) {
 				rank.GetComponent<RankDlg> ().SendFreshRankList (RankType.Power);
 			}
@@ -32,8 +32,8 @@ public class ConfirmShowRankListDlg : MonoBehaviour {
 
 	private void Hide()
 	{
-		var gameObj = GameObject.Find ("Canvas").transform;
-		var obj = gameObj.Find ("ConfirmShowRankList");
+		var canvas = GameObject.Find ("Canvas").transform;
+		var obj = canvas.Find ("ConfirmShowRankList");
 		obj.gameObject.SetActive (false);
 	}
 }
