@@ -126,7 +126,6 @@ public static class Example
 		Wire<Text>(item, row, "title", "name1", "name2", "score");
 		Wire<CircleImage>(item, row, "icon1", "icon2");
 		row.Find("icon1").gameObject.AddComponent<AsyncImageDownload>();
-		row.Find("icon2").gameObject.AddComponent<AsyncImageDownload>();
 		Wire<Image>(item, row, "result1", "result2");
 
 		CreateRoomDlg create = Add<CreateRoomDlg>("CreateRoom", canvas, false);
