@@ -16,7 +16,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string persistentDataPath => Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "persistentData")).FullName;
+		public static string persistentDataPath { get; } = Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "persistentData")).FullName;
 	}
 
 	public static class Screen
